@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class MainSceneManager : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}
