@@ -29,12 +29,12 @@ public class CharctarContorl : MonoBehaviour
 			}
 			if(Input.GetMouseButtonUp(0))
 			{
-				Vector3 v = Input.mousePosition;
+				Vector3 v = Input.mousePosition - prevPos;
 				
 				v.y = 0;
 				
-				// Gives the sign of the release x position, ±1. Screen x is never negative, so
-				// this is 1, or NaN at x = 0.
+				// Gives the sign of the swipe along x, from press to release, ±1; NaN for no
+				// move along x.
 				float s = v.x / Mathf.Abs(v.x);			
 				
 				inChangeRode = true;

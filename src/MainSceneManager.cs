@@ -4,6 +4,7 @@ public class MainSceneManager : MonoBehaviour
 {
     void Start()
     {
+        new ObjPoolManager();
     }
 
     void Update()

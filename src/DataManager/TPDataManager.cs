@@ -38,10 +38,11 @@ public class TPDataManager {
 	{
 	
 		XmlDocument doc = DataUtility.ReadXml(path);
-		// A missing file is only logged; parsing still goes on with the null document.
+		// A missing file is only logged, and nothing is loaded.
 		if(doc==null)
 		{
 			Debug.LogError(path+" not found!");
+			return;
 		}
 		JSONObject xmlDoc = DataUtility.ParseDataTableXmlDoc(doc);
 		

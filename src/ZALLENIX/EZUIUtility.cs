@@ -21,7 +21,7 @@ namespace ZALLENIX
         //检查窗体是否是显示状态
         public static bool IsShow(string name)
         {
-            return false;
+            return FindPanelObject(name).transform.localPosition == GameDefines.ShowPanelPos;
         }
         #endregion
 
@@ -78,6 +78,7 @@ namespace ZALLENIX
 
         public static void SetControlText(string panel_name, string control_name, string content)
         {
+            FindTextMeshComponent(FindPanelObject(panel_name), control_name).text = content;
         }
 
         /// <summary>
