@@ -73,6 +73,6 @@ public static class ActiveAnimation
 namespace AnimationOrTween
 {
 	public enum Direction { Reverse = -1, Forward = 1 }
-	public enum EnableCondition { DoNothing = 0, EnableThenPlay }
+	public enum EnableCondition { EnableThenPlay = 1 }
 	public enum DisableCondition { DoNotDisable = 0 }
 }
