@@ -57,7 +57,7 @@ public class QuizScene
 		return scene;
 	}
 
-	static GameObject Child(GameObject parent, string name)
+	public static GameObject Child(GameObject parent, string name)
 	{
 		var go = new GameObject(name);
 		go.transform.parent = parent.transform;

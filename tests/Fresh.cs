@@ -49,11 +49,4 @@ static class Fresh
 		finally { Console.SetOut(console); }
 		return writer.ToString();
 	}
-
-	public static GameObject Child(GameObject parent, string name)
-	{
-		var go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go;
-	}
 }

@@ -12,7 +12,7 @@ public class SceneToolTests
 	{
 		var go = new GameObject(name);
 		var sprite = go.AddComponent<StateSprite>();
-		sprite.StateObjs = states.Select(s => Fresh.Child(go, s)).ToArray();
+		sprite.StateObjs = states.Select(s => QuizScene.Child(go, s)).ToArray();
 		return sprite;
 	}
 
@@ -27,10 +27,10 @@ public class SceneToolTests
 		Host.Clear();
 		var root = new GameObject("Levels");
 		var clip = root.AddComponent<LevelPageClip>();
-		var dots = Fresh.Child(root, "Dots");
+		var dots = QuizScene.Child(root, "Dots");
 		dots.AddComponent<Dots>();
 		dots.AddComponent<ObjectTable>()._ObjectWidth = 20;
-		Fresh.Child(root, "Pages");
+		QuizScene.Child(root, "Pages");
 		clip.view = root.AddComponent<UIDraggablePanel>();
 		clip.leftArrow = Sprite("Left", "Arrow", "Arrow-inactive");
 		clip.rightArrow = Sprite("Right", "Arrow", "Arrow-inactive");
@@ -212,8 +212,8 @@ public class SceneToolTests
 		Host.Clear();
 		var effects = new GameObject("Effects");
 		effects.AddComponent<ResetAllEffect>();
-		var smoke = Fresh.Child(effects, "Smoke").AddComponent<ParticleSystem>();
-		var spark = Fresh.Child(smoke.gameObject, "Spark").AddComponent<ParticleSystem>();
+		var smoke = QuizScene.Child(effects, "Smoke").AddComponent<ParticleSystem>();
+		var spark = QuizScene.Child(smoke.gameObject, "Spark").AddComponent<ParticleSystem>();
 		Host.Step(Frame);
 		Assert.False(spark.isPlaying);
 		GUILayout.Press("Reset");
@@ -226,8 +226,8 @@ public class SceneToolTests
 	{
 		Host.Clear();
 		var role = new GameObject("Role");
-		var arm = Fresh.Child(role, "Arm").AddComponent<Animation>();
-		var hand = Fresh.Child(arm.gameObject, "Hand").AddComponent<Animation>();
+		var arm = QuizScene.Child(role, "Arm").AddComponent<Animation>();
+		var hand = QuizScene.Child(arm.gameObject, "Hand").AddComponent<Animation>();
 		foreach (var anim in new[] { arm, hand }) anim.AddClip(new AnimationClip { length = 1 }, "Wave");
 		AnimationControl.ChangeAnimationSpeed(role.transform, 2);
 		Assert.Equal(2, hand["Wave"].speed);
@@ -259,8 +259,8 @@ public class SceneToolTests
 	{
 		Host.Clear();
 		var root = new GameObject("Root");
-		var body = Fresh.Child(root, "Body");
-		var wheel = Fresh.Child(body, "Wheel");
+		var body = QuizScene.Child(root, "Body");
+		var wheel = QuizScene.Child(body, "Wheel");
 		var light = new GameObject("Light");
 		Assert.Same(wheel, GameObjectUtil.Find(root.transform, "Wheel"));
 		Assert.Null(GameObjectUtil.Find(root.transform, "Door"));
@@ -285,11 +285,11 @@ public class SceneToolTests
 		Host.Clear();
 		var panel = new GameObject("Panel");
 		panel.AddComponent<UIPanel>();
-		var title = Fresh.Child(panel, "Title");
+		var title = QuizScene.Child(panel, "Title");
 		var text = title.AddComponent<TextMesh>();
 		var shade = title.AddComponent<Renderer>();
 		var hit = panel.AddComponent<Collider>();
-		Fresh.Child(panel, "OK").AddComponent<UIButton>();
+		QuizScene.Child(panel, "OK").AddComponent<UIButton>();
 
 		EZUIUtility.HidePanel("Panel");
 		Assert.Equal(GameDefines.HidePanelPos, panel.transform.localPosition);
