@@ -33,9 +33,9 @@ public class CharctarContorl : MonoBehaviour
 				
 				v.y = 0;
 				
-				// Gives the sign of the swipe along x, from press to release, ±1; NaN for no
+				// Gives the sign of the swipe along x, from press to release, ±1; 1 for no
 				// move along x.
-				float s = v.x / Mathf.Abs(v.x);			
+				float s = Mathf.Sign(v.x);			
 				
 				inChangeRode = true;
 				currentSpeed = 0.1f * s;

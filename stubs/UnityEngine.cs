@@ -126,7 +126,7 @@ namespace UnityEngine
         {
             var map = new Dictionary<Object, Object>();
             GameObject copy = Copy(this, map);
-            foreach (var pair in map) if (pair.Key is Component c) CopyFields(c, (Component)pair.Value, map);
+            foreach (var pair in map) if (pair.Key is Component c && !(c is Transform)) CopyFields(c, (Component)pair.Value, map);
             if (copy.activeSelf) copy.Enable();
             return copy;
         }

@@ -104,6 +104,7 @@ namespace UnityEngine
     public static class Mathf
     {
         public static float Abs(float f) { return Math.Abs(f); }
+        public static float Sign(float f) { return f >= 0 ? 1 : -1; }
         public static float Clamp(float value, float min, float max) { return Math.Min(Math.Max(value, min), max); }
     }
 

@@ -73,6 +73,7 @@ public class QuizTests
 		Assert.Equal("GBOKDRAFWU", Letters(s));
 		Assert.Equal("{\"currentMatch\":1,\"currentLevel\":2}", DBSvc.instance.GetKV("current").ToString());
 		Assert.True(s.CDPlayer.IsStop);
+		Assert.False(s.Audio.isPlaying);
 
 		Tap(s, "4", "2", "0");
 		Assert.Equal("cow", LevelSvc.instance.CurrentLevelObj["answer"].str);
@@ -171,6 +172,7 @@ public class QuizTests
 		Assert.Equal("Tile", tile.name);
 		Assert.Same(root.transform, tile.transform.parent);
 		Assert.Equal(5, tile.transform.GetChild(0).gameObject.layer);
+		Assert.Equal(0, ((GameObject)Resources.Load("Prefabs/OneBullet")).transform.GetChild(0).gameObject.layer);
 
 		pool.RemoveObject(tile);
 		Assert.False(tile.activeSelf);

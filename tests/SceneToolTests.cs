@@ -152,6 +152,8 @@ public class SceneToolTests
 		Host.Clear();
 		var runner = new GameObject("Runner");
 		runner.AddComponent<CharctarContorl>();
+		Swipe(500, 500);
+		Assert.Equal(new Vector3(0, 0, 2), runner.transform.position);
 		Swipe(900, 600);
 		Assert.Equal(new Vector3(0, 0, -2), runner.transform.position);
 		Swipe(300, 500);
