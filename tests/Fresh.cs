@@ -34,9 +34,9 @@ static class Fresh
 		return scene;
 	}
 
-	public static void Steps(int frames, float deltaTime = QuizScene.Frame)
+	public static void Steps(int frames)
 	{
-		for (int i = 0; i < frames; i++) Host.Step(deltaTime);
+		for (int i = 0; i < frames; i++) Host.Step(QuizScene.Frame);
 	}
 
 	/// <summary>What the action wrote to the console.</summary>
