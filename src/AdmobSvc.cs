@@ -16,11 +16,13 @@ public class AdmobSvc:MonoBehaviour{
 	
 	private static InterstitialAd interstitial;
 	/// <summary>
-	/// Each call replaces the shared ad and hooks all handlers again on the new one.
+	/// Each call destroys and replaces the shared ad and hooks all handlers again on the new one.
 	/// </summary>
 	public static void requestAdmobInterstitial() {
 		string unitID = "ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX";
 
+		if(interstitial != null)
+			interstitial.Destroy();
 		interstitial = new InterstitialAd(unitID);
 		// Register for ad events.
 		interstitial.AdLoaded += HandleInterstitialLoaded;

@@ -22,6 +22,7 @@ public class CDPlayerClip : MonoBehaviour {
 	public void Stop() {
 		if(IsBuild && IsStop==false) {
 			AudioSvc.instance.Stop();
+			StopAllCoroutines();
 			DiscPinObj.animation.Stop("DiscPin01");
 			DiscLightObj.animation.Stop("DiscRotate01");
 			NGUITools.SetActive(PlayBtnObj,true);

@@ -30,8 +30,7 @@ public class CastingDataTable {
 
 	/// <summary>
 	/// Each field of v is matched against every column in its group; a row qualifies only if it
-	/// matches all fields. Unknown field names give group -1, which has no keys and would fail in
-	/// the inner loop.
+	/// matches all fields. Unknown field names give group -1, which has no keys, so no row matches.
 	/// </summary>
 	public List<JSONObject> findByValue(JSONObject v) {
 
@@ -97,7 +96,7 @@ public class CastingDataTable {
 						var rL = checkL.Intersect(iLL,new JsonObjectEquality()).ToList();
 						// Match means every queried value for the group was found, e.g. query
 						// {A:x,B:y} in group 1 needs both x and y among the row's group-1 values.
-						isTrue = rL.Count == iLL.Count;
+						isTrue = rL.Count == iLL.Distinct(new JsonObjectEquality()).Count();
 						
 						if(!isTrue)
 						{break;	}
@@ -217,7 +216,7 @@ public class CastingDataTable {
 	List<string> getKeysByGroupID(int gid) {
 		//From the Id of collection to get the "Search Space's Key"
 		if(!groupKeys.ContainsKey(gid))
-		{return null;}
+		{return new List<string>();}
 		else
 			return groupKeys[gid];
 	}

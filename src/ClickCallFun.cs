@@ -19,9 +19,9 @@ public class ClickCallFun : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-        // Fires on every frame the button is held, not once per click. Only the first collider hit
+        // Fires once per click, in the frame the button goes down. Only the first collider hit
         // by the ray counts, so an object in front blocks this one.
-        if (Input.GetMouseButton(0))
+        if (Input.GetMouseButtonDown(0))
         {
 
             Ray ray = camera.ScreenPointToRay(Input.mousePosition);

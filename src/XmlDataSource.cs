@@ -30,11 +30,12 @@ public class XmlDataSource : DataSource {
 		// A null resolver stops the document from fetching external resources while loading.
 		doc.XmlResolver = null;
 		if (File.Exists (path)) {
-						FileStream fs = File.OpenRead (path);
+						using (FileStream fs = File.OpenRead (path)) {
 						doc.Load (fs);
 						database.Clear();
 						root = doc.SelectSingleNode ("Root");
 						fs.Close();
+						}
 		} else {
 						XmlDeclaration dec = doc.CreateXmlDeclaration("1.0", "utf-8", null);
                        
@@ -88,9 +89,8 @@ public class XmlDataSource : DataSource {
 			node = doc.CreateElement(dataKey);
 			root.AppendChild(node);
 				}
-		// The value is set as inner XML, so markup in it becomes child nodes rather than escaped
-		// text.
-		node.InnerXml = dataValue;
+		// The value is set as inner text, so markup in it is escaped and reads back as saved.
+		node.InnerText = dataValue;
 
 		// Every save writes the whole document to disk.
 		doc.Save(path);

@@ -34,6 +34,9 @@ namespace GoogleMobileAds.Api
 
 		public bool IsLoaded() { return loaded; }
 
+		/// <summary>Frees the ad; it shows nothing after.</summary>
+		public void Destroy() { loaded = false; }
+
 		/// <summary>Shows the loaded ad once; nothing when none is loaded.</summary>
 		public void Show()
 		{

@@ -209,6 +209,12 @@ namespace UnityEngine
             if (Host.Advance(r)) Host.routines.Add(r);
         }
 
+        /// <summary>Ends this behaviour's routines; none of them runs again.</summary>
+        public void StopAllCoroutines()
+        {
+            foreach (var r in Host.routines) if (r.owner == this) r.owner = null;
+        }
+
         /// <summary>Calls the named method after time seconds, in the next frame at the earliest.</summary>
         public void Invoke(string methodName, float time)
         {

@@ -22,7 +22,7 @@ public class DataTests
 		file.saveData("coin", new JSONObject(7));
 		var xml = new XmlDataSource();
 		xml.init();
-		xml.saveData("name", "cat");
+		xml.saveData("name", "cat & <dog>");
 
 		file = new FileDataSource();
 		file.init();
@@ -34,7 +34,7 @@ public class DataTests
 		Assert.Null(file.getJsonData("never"));
 		Assert.Equal(string.Empty, file.getData("never"));
 		Assert.DoesNotContain("coin", File.ReadAllText(dir + "/SaveData.data"));
-		Assert.Equal("cat", xml.getData("name"));
+		Assert.Equal("cat & <dog>", xml.getData("name"));
 		Assert.True(xml.isLoaded("never"));
 		Assert.Equal(string.Empty, xml.getData("never"));
 		Assert.True(new DataSource().isLoaded("name"));
@@ -97,6 +97,7 @@ public class DataTests
 		Assert.Equal(new[] { Key("b"), Key("a") }, table.findByValue(new JSONObject("{\"Trim\":\"blue\"}")));
 		Assert.Equal(new[] { Key("b") }, table.findByValue(new JSONObject("{\"Trim\":\"blue\",\"Seats\":4}")));
 		Assert.Empty(table.findByValue(new JSONObject("{\"Seats\":9}")));
+		Assert.Empty(table.findByValue(new JSONObject("{\"Key\":\"a\"}")));
 	}
 
 	[Fact]
@@ -104,6 +105,7 @@ public class DataTests
 	{
 		var table = CarsTable();
 		Assert.Equal(Key("b"), table.findLike(new JSONObject("{\"Color\":\"blue\",\"Seats\":4}")));
+		Assert.Equal(Key("c"), table.findLike(new JSONObject("{\"Key\":\"b\",\"Color\":\"red\",\"Seats\":4}")));
 		Assert.Equal(JSONObject.Type.NULL, table.findLike(new JSONObject("{\"Color\":\"pink\"}")).type);
 	}
 

@@ -161,28 +161,26 @@ public class SceneToolTests
 	}
 
 	[Fact]
-	public void HoldingTheMouseOnTheObjectCallsTheNamedMethod()
+	public void AClickOnTheObjectCallsTheNamedMethodOnce()
 	{
-		Host.Clear();
-		var speaker = new GameObject("Speaker");
-		var audio = speaker.AddComponent<AudioSource>();
-		audio.clip = new WWW(Application.streamingAssetsPath + "/cat/cat.wav").GetAudioClip(false);
-		audio.Play();
-		speaker.AddComponent<AudioSvc>().IsBuild = true;
+		var quiz = Fresh.Quiz();
 		var button = new GameObject("Button");
 		button.transform.position = new Vector3(0, 0, 5);
 		button.AddComponent<Collider>();
 		var click = button.AddComponent<ClickCallFun>();
 		click.camera = new GameObject("Camera").AddComponent<Camera>();
-		click.Function = speaker.GetComponent<AudioSvc>();
-		click.FunctionName = "Stop";
+		click.Function = quiz.Bullets;
+		click.FunctionName = "ShowOneLetter";
 
 		Input.SetMouseButton(0, true);
 		Fresh.Steps(2);
-		Assert.True(audio.isPlaying);
+		Input.SetMouseButton(0, false);
 		Input.mousePosition = new Vector3(568, 320, 0);
-		Fresh.Steps(2);
-		Assert.False(audio.isPlaying);
+		Host.Step(Frame);
+		Assert.Equal(5000, LevelSvc.instance.Coin);
+		Input.SetMouseButton(0, true);
+		Fresh.Steps(3);
+		Assert.Equal(4990, LevelSvc.instance.Coin);
 	}
 
 	[Fact]
