@@ -81,7 +81,7 @@ public class ObjPoolManager
             unUsePool.Add(prefabName, new Queue<GameObject>());
         }
 
-        Queue<GameObject> unUseQueue = unUsePool[prefabName] as Queue<GameObject>;
+        Queue<GameObject> unUseQueue = unUsePool[prefabName];
 
         if (unUseQueue.Count == 0)
         {
@@ -89,7 +89,7 @@ public class ObjPoolManager
             unUseQueue.Enqueue(newObj);
         }
 
-        GameObject obj = unUseQueue.Dequeue() as GameObject;
+        GameObject obj = unUseQueue.Dequeue();
         usePool.Add(obj, prefabName);
         obj.SetActive(true);
 
@@ -132,7 +132,7 @@ public class ObjPoolManager
         {
             if (usePool.ContainsKey(oldGameObj))
             {
-                string oldObjName = usePool[oldGameObj] as string;
+                string oldObjName = usePool[oldGameObj];
                 if (oldObjName.Equals(prefabName))
                 {
                     if (oldGameObj.transform.parent == root)
@@ -145,7 +145,7 @@ public class ObjPoolManager
                     }
                     else
                     {
-                        oldGameObj.transform.parent = root.transform;
+                        oldGameObj.transform.parent = root;
                         oldGameObj.transform.localPosition = Vector3.zero;
                         oldGameObj.transform.localRotation = Quaternion.identity;
                         oldGameObj.transform.localScale = Vector3.one;

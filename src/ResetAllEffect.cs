@@ -23,7 +23,7 @@ public class ResetAllEffect : MonoBehaviour {
         {
             ToggleActivety(obj.GetChild(i));
         }
-        ParticleSystem p = ((ParticleSystem)(obj.gameObject.GetComponent(typeof(ParticleSystem))));
+        ParticleSystem p = (ParticleSystem)obj.gameObject.GetComponent(typeof(ParticleSystem));
         if (p != null)
         {
             p.Play();

@@ -111,7 +111,7 @@ namespace ZALLENIX
             while (obj.childCount > 0)
             {
                 GameObject child = obj.GetChild(0).gameObject;
-                Object.DestroyImmediate(child.gameObject);
+                Object.DestroyImmediate(child);
             }
         }
 
