@@ -21,7 +21,6 @@ public class FollowCamera : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{
-		Vector3 objForward = obj.forward;
 		 
 		// Sits distance units toward negative x and height units above the target, ignoring the
 		// target's facing, then looks at the target plus lookAtHeight.

@@ -43,7 +43,6 @@ public class FreeCamera : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
-		Vector3 objForward = obj.forward;
 
         // Same placement as FollowCamera: fixed offset along x and y, ignoring the rotation fields
         // above.

@@ -53,8 +53,6 @@ public class LevelSvc : MonoBehaviour
 			yield return new WaitForSeconds(0.05f);
 		}
 		
-        bool res = true;
-        
         currentObj = GetCurrent();
         // With no stored "current" record, play begins at match 1, level 1, and that record is
         // saved.
@@ -62,7 +60,7 @@ public class LevelSvc : MonoBehaviour
             currentObj = new JSONObject();
             currentObj.AddField("currentMatch",1);
             currentObj.AddField("currentLevel",1);
-            res = SetCurrent( currentObj );
+            SetCurrent( currentObj );
         }
         
         currentMatchObj = GetCurrentMatch((int)currentObj["currentMatch"].n);
@@ -74,7 +72,7 @@ public class LevelSvc : MonoBehaviour
 		if (coin < 0) {
 			coin = InitCoin;
 			
-			res = SetCoin(coin);
+			SetCoin(coin);
 		}
 		
 		isReady = true;
@@ -86,74 +84,42 @@ public class LevelSvc : MonoBehaviour
     {
         string strKey = "current";
         
-        JSONObject jsonData = null;
-
-		jsonData = DBSvc.instance.GetKV( strKey );
-		
-		return jsonData;
+		return DBSvc.instance.GetKV( strKey );
     }
     
     public bool SetCurrent(JSONObject data)
     {
         string strKey = "current";
         
-        bool res = false;
-        
-		res = DBSvc.instance.SetKV( strKey, data );
-		
-        return res;
+		return DBSvc.instance.SetKV( strKey, data );
     }
 
     public JSONObject GetCurrentMatch(int num)
     {
-        string strKey = string.Empty;
-        
-        JSONObject jsonData = null;
+        string strKey = string.Format("quiz:m{0}", num);
 
-		strKey = string.Format("quiz:m{0}", num);
-
-		jsonData = DBSvc.instance.GetKV( strKey );
-		
-		return jsonData;
+		return DBSvc.instance.GetKV( strKey );
     }
     
     public bool SetCurrentMatch(int num,JSONObject obj)
     {
-        string strKey = string.Empty;
+        string strKey = string.Format("quiz:m{0}", num);
         
-        bool res = false;
-        
-		strKey = string.Format("quiz:m{0}", num);
-        
-		res = DBSvc.instance.SetKV( strKey, obj );
-		
-        return res;
+		return DBSvc.instance.SetKV( strKey, obj );
     }
     
     public JSONObject GetCurrentLevel(int numMatch,int numLevel)
     {
-        string strKey = string.Empty;
-        
-        JSONObject jsonData = null;
+        string strKey = string.Format("quiz:m{0}:t{1}", numMatch, numLevel);
 
-		strKey = string.Format("quiz:m{0}:t{1}", numMatch, numLevel);
-
-		jsonData = DBSvc.instance.GetKV( strKey );
-		
-		return jsonData;
+		return DBSvc.instance.GetKV( strKey );
     }
     
     public bool SetCurrentLevel(int numMatch,int numLevel, JSONObject obj)
     {
-        string strKey = string.Empty;
+        string strKey = string.Format("quiz:m{0}:t{1}", numMatch, numLevel);
         
-        bool res = false;
-        
-		strKey = string.Format("quiz:m{0}:t{1}", numMatch, numLevel);
-        
-		res = DBSvc.instance.SetKV( strKey, obj );
-		
-        return res;
+		return DBSvc.instance.SetKV( strKey, obj );
     }
 
 	public bool AdjustCoin(int f)
@@ -165,19 +131,16 @@ public class LevelSvc : MonoBehaviour
         if (coin < 0) { coin = 0; }
         else if (coin > 60000) { coin = 60000; }
         
-		bool res = DBSvc.instance.SetKV( strKey, new JSONObject(coin) );
-		
-		return res;
+		return DBSvc.instance.SetKV( strKey, new JSONObject(coin) );
 	}
 	
 	public int GetCoin()
 	{
 		string strKey = "coin";
 		
-		JSONObject jsonData = null;
 		int coin = -1;
 
-		jsonData = DBSvc.instance.GetKV( strKey );
+		JSONObject jsonData = DBSvc.instance.GetKV( strKey );
 		if (jsonData) {
             // Any fractional part of the stored number is dropped.
             coin = (int)jsonData.n;
@@ -190,11 +153,7 @@ public class LevelSvc : MonoBehaviour
 	{
         string strKey = "coin";
         
-        bool res = false;
-        
-		res = DBSvc.instance.SetKV( strKey, new JSONObject(data) );
-		
-        return res;
+		return DBSvc.instance.SetKV( strKey, new JSONObject(data) );
     }
     
     // Update is called once per frame

@@ -41,9 +41,7 @@ void OnGUI()
     {
         
 
-		Transform ParentTransform = gameObject.transform;
-
-        ToggleActivety(ParentTransform);
+        ToggleActivety(gameObject.transform);
     }
 }
 }

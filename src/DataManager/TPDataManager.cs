@@ -51,8 +51,6 @@ public class TPDataManager {
 		foreach (JSONObject js in xmlDoc.list) {
 			var tpData = new TPData();
 			tpData.init(js);
-			Dictionary<int,TPData> subData1 = new Dictionary<int, TPData>();
-			subData1.Add(tpData.SkillLevel, tpData);
 			if (!tpDatas.ContainsKey(tpData.CarLevel))
 			{
 				Dictionary<int,TPData> subData2 = new Dictionary<int, TPData>();

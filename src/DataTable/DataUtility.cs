@@ -17,8 +17,7 @@ namespace DataTable
                 XmlDocument doc = new XmlDocument();
                 // With no resolver, external entities and DTDs are not fetched while loading.
                 doc.XmlResolver = null;
-                UnityEngine.Object resObj = null;
-                resObj = Resources.Load(filepath);
+                UnityEngine.Object resObj = Resources.Load(filepath);
 
                 // A missing resource gives null; a load or parse failure is logged and also gives
                 // null.
@@ -73,7 +72,6 @@ namespace DataTable
 
             if (File.Exists(m_DataPath))
             {
-                float time = Time.realtimeSinceStartup;//获取当前时间
                 {
                     FileStream fs = new FileStream(m_DataPath, FileMode.Open, FileAccess.Read);
                     BinaryReader reader = new BinaryReader(fs);
@@ -106,7 +104,6 @@ namespace DataTable
                     byte[] b3 = allbuffer.ToArray();
                     string strDeserialize = System.Text.Encoding.ASCII.GetString(b3);
 
-                    time = Time.realtimeSinceStartup;//获取当前时间
                     byte[] bytes = Convert.FromBase64String(strDeserialize);
                     return Encoding.UTF8.GetString(bytes);
                 }

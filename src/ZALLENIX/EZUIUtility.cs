@@ -135,18 +135,14 @@ namespace ZALLENIX
         /// <returns></returns>
         public static string FormatSpriteText(string str, string color)
         {
-            string text = string.Empty;
-            text = "["+color+"]"+str;
-            return text;
+            return "["+color+"]"+str;
         }
 
         public static string FormatTextMeshContent(string str, string color)
         {
-            string text = string.Empty;
             // Wraps the text in a TextMesh rich-text colour tag, with the colour written in
             // quotes.
-            text = "<color=\"" + color + "\">" + str + "</color>";
-            return text;
+            return "<color=\"" + color + "\">" + str + "</color>";
         }
         #endregion
     }
