@@ -170,9 +170,9 @@ public class BulletListClip : MonoBehaviour {
 			else
 				{NGUITools.SetActive(ObjectTable[i], false); continue;}
 			
-			var mcs = ObjectTable[i].GetComponent<StateSprite>();
-			mcs.CurrentState = "Normal";		
-			mcs.label.text = StateTable[i]["name"].str.ToUpper();
+			var stateSprite = ObjectTable[i].GetComponent<StateSprite>();
+			stateSprite.CurrentState = "Normal";		
+			stateSprite.label.text = StateTable[i]["name"].str.ToUpper();
 		}
 	}
 	

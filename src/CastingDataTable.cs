@@ -38,10 +38,10 @@ public class CastingDataTable {
 
 		foreach(var key in v.keys) {
 			int groupID = getGoupID(key);
-			var serachKeys = getKeysByGroupID(groupID);
+			var searchKeys = getKeysByGroupID(groupID);
 			var value = v[key];
 			var dataSet = new List<JSONObject>();
-			foreach(var sk in serachKeys) {
+			foreach(var sk in searchKeys) {
 				var set = getDataSet(sk,value);
 				if(set !=null) {
 					dataSet = dataSet.Union(set,new JsonObjectEquality()).ToList();
@@ -77,26 +77,26 @@ public class CastingDataTable {
 				bool isTrue = true;
 				
 				{
-					Dictionary<int, List<JSONObject>> tl = new Dictionary<int, List<JSONObject>>();
+					Dictionary<int, List<JSONObject>> queryGroups = new Dictionary<int, List<JSONObject>>();
 					foreach(var key in v.keys) {
 						int groupID = getGoupID(key);
-						var vv2 = v[key];
-						if(!tl.ContainsKey(groupID))
-							tl.Add(groupID,new List<JSONObject>());
-						var iL = tl[groupID];
-						iL.Add(vv2);
+						var queryValue = v[key];
+						if(!queryGroups.ContainsKey(groupID))
+							queryGroups.Add(groupID,new List<JSONObject>());
+						var queryValues = queryGroups[groupID];
+						queryValues.Add(queryValue);
 					}
 					
-					foreach(var a in tl) {
-						var iLL = a.Value;
+					foreach(var a in queryGroups) {
+						var queryValues = a.Value;
 						
 						// Throws if the query names a group that the row has no values for.
-						var checkL = checkValues[a.Key];
+						var rowValues = checkValues[a.Key];
 						
-						var rL = checkL.Intersect(iLL,new JsonObjectEquality()).ToList();
+						var foundValues = rowValues.Intersect(queryValues,new JsonObjectEquality()).ToList();
 						// Match means every queried value for the group was found, e.g. query
 						// {A:x,B:y} in group 1 needs both x and y among the row's group-1 values.
-						isTrue = rL.Count == iLL.Distinct(new JsonObjectEquality()).Count();
+						isTrue = foundValues.Count == queryValues.Distinct(new JsonObjectEquality()).Count();
 						
 						if(!isTrue)
 						{break;	}
@@ -125,10 +125,10 @@ public class CastingDataTable {
 		
 		foreach(var key in v.keys) {
 			int groupID = getGoupID(key);
-			var serachKeys = getKeysByGroupID(groupID);
+			var searchKeys = getKeysByGroupID(groupID);
 			var value = v[key];
 			var dataSet = new List<JSONObject>();
-			foreach(var sk in serachKeys) {
+			foreach(var sk in searchKeys) {
 				var set = getDataSet(sk,value);
 				if(set !=null) {
 					dataSet = dataSet.Union(set,new JsonObjectEquality()).ToList();

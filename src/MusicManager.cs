@@ -10,7 +10,7 @@ public class MusicManager : MonoBehaviour
 	
 	bool playing = false;
 
-	float et = -1;
+	float waitTime = -1;
 	
 	public int vTime;
 	
@@ -27,11 +27,11 @@ public class MusicManager : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-		// Waits et seconds after a track ends before picking the next one; starts at -1 so the
+		// Waits waitTime seconds after a track ends before picking the next one; starts at -1 so the
 		// first track is chosen at once.
-		if (et > 0)
+		if (waitTime > 0)
 		{
-			et -= Time.deltaTime;
+			waitTime -= Time.deltaTime;
 			return;
 		}
 		
@@ -54,7 +54,7 @@ public class MusicManager : MonoBehaviour
 					 
 	                currentMusicObject = null;
 	                 
-	                et = 5;
+	                waitTime = 5;
 				}else
 				{
 					au.Play();

@@ -52,16 +52,16 @@ public class ShowCarCamera : MonoBehaviour
 
 		void Update ()
 		{
-				mouseContorl ();
+				mouseControl ();
 		}
 
-	private void mouseContorl ()
+	private void mouseControl ()
 		{
 				float scrollW = Input.GetAxis ("Mouse ScrollWheel");
 				// Squaring drops the sign, so any scroll above about 0.032 either way counts.
-				float fabs = scrollW * scrollW;
+				float scrollSqr = scrollW * scrollW;
 
-				if (fabs > 0.001) {
+				if (scrollSqr > 0.001) {
 						// Scrolling forward gives a positive value, which moves the camera closer.
 						distance -= scrollW;
 						distance = Mathf.Clamp (distance, distanceBegin, distanceEnd);
@@ -103,7 +103,7 @@ public class ShowCarCamera : MonoBehaviour
 				}
 	}
 
-	private void touchContorl ()
+	private void touchControl ()
 		{
 				if (Input.touchCount == 1) {
 						Vector3 touchPos = new Vector3 (Input.GetTouch (0).position.x, Input.GetTouch (0).position.y, 0f);
