@@ -11,7 +11,7 @@ public class Joystick : MonoBehaviour
 {
     
     /// <summary>
-    /// These fields are not read by the shown code.
+    /// These fields are not read anywhere.
     /// </summary>
     private static List<Joystick> joysticks = new List<Joystick>(); // A list of active joysticks
     private static bool enumeratedJoysticks = false;
