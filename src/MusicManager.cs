@@ -27,8 +27,8 @@ public class MusicManager : MonoBehaviour
 	// Update is called once per frame
 	void Update()
 	{
-		// Waits waitTime seconds after a track ends before picking the next one; starts at -1 so the
-		// first track is chosen at once.
+		// Waits waitTime seconds after a track ends before picking the next one; starts at -1 so
+		// the first track is chosen at once.
 		if (waitTime > 0)
 		{
 			waitTime -= Time.deltaTime;

@@ -34,7 +34,6 @@ public class XmlDataSource : DataSource {
 						doc.Load (fs);
 						database.Clear();
 						root = doc.SelectSingleNode ("Root");
-						fs.Close();
 						}
 		} else {
 						XmlDeclaration dec = doc.CreateXmlDeclaration("1.0", "utf-8", null);
